@@ -1,0 +1,18 @@
+using TMPro;
+using UnityEngine;
+
+namespace Neolttwigi
+{
+    public class GameOver : MonoBehaviour
+    {
+        public TextMeshProUGUI scoreText;
+        public TextMeshProUGUI successCountText;
+        
+        internal void ShowResult()
+        {
+            // N0 puts thousands separators in the score; the "점" unit is drawn at 55% size.
+            scoreText.text = string.Format("{0:N0}<size=55%>점</size>", GameManager.instance.gamePlay.score);
+            successCountText.text = string.Format("총 {0}번의 널뛰기를\n성공했어요!", GameManager.instance.gamePlay.jumpSuccessCount);
+        }
+    }
+}

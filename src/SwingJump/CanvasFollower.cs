@@ -1,0 +1,33 @@
+using UnityEngine;
+
+namespace SwingJump
+{ 
+    public class CanvasFollower : MonoBehaviour
+    {
+        public RectTransform target;
+        [SerializeField] private float smoothSpeed = 5f;
+        [SerializeField] private Vector2 offset = new Vector2(0f, 0f);
+
+        private RectTransform canvasRect;
+
+        void Start()
+        {
+            canvasRect = GetComponent<RectTransform>();
+        }
+
+        void LateUpdate()
+        {
+            if (target == null) return;
+
+            // The canvas moves opposite to the target, which keeps the target in view; the Lerp by
+            // smoothSpeed * deltaTime eases toward that point.
+            Vector2 targetPosition = -target.anchoredPosition + offset;
+
+            canvasRect.anchoredPosition = Vector2.Lerp(
+                canvasRect.anchoredPosition,
+                targetPosition,
+                smoothSpeed * Time.deltaTime
+            );
+        }
+    }
+}
