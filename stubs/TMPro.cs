@@ -1,0 +1,10 @@
+// Stand-in for TextMeshPro: a text holder.
+using UnityEngine;
+
+namespace TMPro
+{
+    public class TextMeshProUGUI : MonoBehaviour
+    {
+        public string text;
+    }
+}
