@@ -11,6 +11,7 @@ public static partial class Scenes
 {
     public static readonly Dictionary<string, Action> All = new Dictionary<string, Action>
     {
+        ["Neolttwigi"] = Neolttwigi,
     };
 
     static GameObject Node(string name, Transform parent = null, float x = 0f, float y = 0f, bool active = true)
