@@ -12,6 +12,7 @@ public static partial class Scenes
     public static readonly Dictionary<string, Action> All = new Dictionary<string, Action>
     {
         ["Neolttwigi"] = Neolttwigi,
+        ["Quiz"] = Quiz,
     };
 
     static GameObject Node(string name, Transform parent = null, float x = 0f, float y = 0f, bool active = true)

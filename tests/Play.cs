@@ -1,4 +1,5 @@
 using System;
+using System.IO;
 using System.Linq;
 using TMPro;
 using UnityEngine;
@@ -15,7 +16,24 @@ static class Play
         }
     }
 
-    public static string Text(string name) => Player.Find(name).GetComponent<TextMeshProUGUI>().text;
+    public static string Text(string name) => Player.Find(name, o => o.GetComponent<TextMeshProUGUI>() != null).GetComponent<TextMeshProUGUI>().text;
+
+    /// <summary>What the commands print.</summary>
+    public static string Output(params string[] commands)
+    {
+        var console = Console.Out;
+        var output = new StringWriter();
+        Console.SetOut(output);
+        try
+        {
+            Run(commands);
+        }
+        finally
+        {
+            Console.SetOut(console);
+        }
+        return output.ToString();
+    }
 
     public static bool IsActive(string name) => Driver.ActiveObjects.Any(o => o.name == name);
 

@@ -51,6 +51,7 @@ namespace Quiz
             {
                 // Copies the loop variable so each lambda keeps its own button index.
                 int index = i;  // 클로저 문제 방지
+                answerItems[index].onClick.RemoveAllListeners();
                 // The answer is checked by the button's label text, not its index.
                 answerItems[index].onClick.AddListener(() => CheckAnswer(answerItems[index].GetComponentInChildren<TextMeshProUGUI>().text));  
             }

@@ -175,7 +175,7 @@ namespace UnityEngine
 
         public T[] GetComponentsInChildren<T>(bool includeInactive)
         {
-            return transform.Tree().Where(o => includeInactive || o.activeInHierarchy).SelectMany(o => o.components).OfType<T>().ToArray();
+            return transform.Tree(includeInactive).SelectMany(o => o.components).OfType<T>().ToArray();
         }
     }
 
@@ -270,7 +270,11 @@ namespace UnityEngine
         public Vector3 TransformPoint(Vector3 point) => position + point;
         public Vector3 InverseTransformPoint(Vector3 point) => point - position;
 
-        internal IEnumerable<GameObject> Tree() => children.SelectMany(child => child.Tree()).Prepend(gameObject);
+        // This object and those below it; inactive ones (and what is below them) only if asked for.
+        internal IEnumerable<GameObject> Tree(bool includeInactive = true)
+        {
+            return children.Where(child => includeInactive || child.gameObject.activeSelf).SelectMany(child => child.Tree(includeInactive)).Prepend(gameObject);
+        }
     }
 
     public class RectTransform : Transform
