@@ -14,6 +14,7 @@ public static partial class Scenes
         ["Neolttwigi"] = Neolttwigi,
         ["Quiz"] = Quiz,
         ["RedBean"] = RedBean,
+        ["SpotTheDifference"] = SpotTheDifference,
     };
 
     static GameObject Node(string name, Transform parent = null, float x = 0f, float y = 0f, bool active = true)
