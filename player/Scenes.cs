@@ -15,6 +15,7 @@ public static partial class Scenes
         ["Quiz"] = Quiz,
         ["RedBean"] = RedBean,
         ["SpotTheDifference"] = SpotTheDifference,
+        ["SwingJump"] = SwingJump,
     };
 
     static GameObject Node(string name, Transform parent = null, float x = 0f, float y = 0f, bool active = true)

@@ -21,6 +21,7 @@ namespace SwingJump
             launchPosition = rectTransform.anchoredPosition;
             velocity = jumpForce;
             isFlying = true;
+            Debug.Log("Jump force: " + jumpForce);
             // The view follows the shoe.
             FindObjectOfType<CanvasFollower>().target = rectTransform;
         }
