@@ -16,6 +16,7 @@ public static partial class Scenes
         ["RedBean"] = RedBean,
         ["SpotTheDifference"] = SpotTheDifference,
         ["SwingJump"] = SwingJump,
+        ["Weeding"] = Weeding,
     };
 
     static GameObject Node(string name, Transform parent = null, float x = 0f, float y = 0f, bool active = true)

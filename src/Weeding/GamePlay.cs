@@ -33,9 +33,6 @@ namespace Weeding
         private float spawnTimer;
         const int MAX_STAGE = 3;
         public PlayStepResult resultPanel;
-        /// <summary>
-        /// Never reset in StartGame, so a restart keeps adding to the total from earlier runs.
-        /// </summary>
         private float totalSuccessTime; //각 스테이지별로 걸린 시간을 합산하여 총 성공시간을 계산한다. 
         public Sprite clearImage;
         public Sprite defaultImage;
@@ -81,6 +78,7 @@ namespace Weeding
 
             // 게임 시작 Stage를 1 로 설정
             currentStage = 1;
+            totalSuccessTime = 0;
             // 게임 시작 스테이지 세팅하기
             SetupStage();
         }
