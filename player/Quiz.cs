@@ -13,11 +13,8 @@ public static partial class Scenes
         manager.bgImage = Add<Image>("Background", canvas);
         manager.isTest = false;
 
-        manager.introPanel = Node("IntroPanel", canvas);
-        Button(manager.introPanel.transform, manager.OnStartButton);
-        Button(manager.introPanel.transform, manager.ShowManual);
-        manager.manualPanel = Node("ManualPanel", canvas);
-        Button(manager.manualPanel.transform, manager.HideManual);
+        manager.introPanel = Panel("IntroPanel", canvas, manager.OnStartButton, manager.ShowManual);
+        manager.manualPanel = Panel("ManualPanel", canvas, manager.HideManual);
 
         var quizPlay = manager.quizPlay = Add<QuizPlay>("QuizPlay", canvas);
         quizPlay.questionPanel = Node("QuestionPanel", quizPlay.transform);

@@ -13,8 +13,7 @@ public static partial class Scenes
         manager.audioSource = manager.gameObject.AddComponent<AudioSource>();
         manager.buttonClip = new AudioClip { name = "button" };
 
-        manager.introPanel = Node("IntroPanel", canvas);
-        Button(manager.introPanel.transform, manager.OnStartButton);
+        manager.introPanel = Panel("IntroPanel", canvas, manager.OnStartButton);
 
         var gamePlay = manager.gamePlay = Add<GamePlay>("GamePlay", canvas);
         var step3 = gamePlay.gameStep_3 = Add<GameStep_3>("GameStep_3", gamePlay.transform);

@@ -43,6 +43,17 @@ public static partial class Scenes
         return button;
     }
 
+    /// <summary>A panel with its buttons.</summary>
+    static GameObject Panel(string name, Transform parent, params Action[] buttons)
+    {
+        var panel = Node(name, parent);
+        foreach (var onClick in buttons)
+        {
+            Button(panel.transform, onClick);
+        }
+        return panel;
+    }
+
     static RectTransform Size(Component component, float width, float height)
     {
         var rect = (RectTransform)component.transform;

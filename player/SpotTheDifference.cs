@@ -10,11 +10,8 @@ public static partial class Scenes
         var canvas = Node("Canvas").transform;
         var manager = Add<GameManager>("GameManager", canvas);
 
-        manager.introPanel = Node("IntroPanel", canvas);
-        Button(manager.introPanel.transform, manager.OnStartButton);
-        Button(manager.introPanel.transform, manager.ShowManual);
-        manager.manualPanel = Node("ManualPanel", canvas);
-        Button(manager.manualPanel.transform, manager.HideManual);
+        manager.introPanel = Panel("IntroPanel", canvas, manager.OnStartButton, manager.ShowManual);
+        manager.manualPanel = Panel("ManualPanel", canvas, manager.HideManual);
 
         var gamePlay = manager.gamePlay = Add<GamePlay>("GamePlay", canvas);
         var prefabs = Prefabs();

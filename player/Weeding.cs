@@ -10,12 +10,10 @@ public static partial class Scenes
         var canvas = Node("Canvas").transform;
         var manager = Add<GameManaager>("GameManaager", canvas);
 
-        manager.introPanel = Node("IntroPanel", canvas);
-        Button(manager.introPanel.transform, manager.OnStartButton);
+        manager.introPanel = Panel("IntroPanel", canvas, manager.OnStartButton);
         // The manual can be opened during play too, so its button stays on the canvas.
         Button(canvas, manager.ShowManual);
-        manager.manualPanel = Node("ManualPanel", canvas);
-        Button(manager.manualPanel.transform, manager.HideManual);
+        manager.manualPanel = Panel("ManualPanel", canvas, manager.HideManual);
 
         var gamePlay = manager.gamePlay = Add<GamePlay>("GamePlay", canvas);
         gamePlay.step = Text("Step", gamePlay.transform);

@@ -8,7 +8,7 @@ using System.Text.Json;
 
 namespace UnityEngine
 {
-    public enum KeyCode { Return, Space, UpArrow, DownArrow, RightArrow, LeftArrow, Mouse0, Mouse1, Mouse2 }
+    public enum KeyCode { Return, Space, UpArrow, DownArrow, RightArrow, LeftArrow, Mouse0 }
 
     public enum RuntimePlatform { WindowsPlayer, OSXPlayer, LinuxPlayer }
 
