@@ -15,7 +15,10 @@ public class WeedingTests
 
     static Transform Character => Player.Find("Character").transform;
 
-    static int ClearedCounts => Player.Find("CountParent").transform.GetComponentsInChildren<Image>(false).Count(image => image.sprite.name == "Clear");
+    // The count images shown for the stage.
+    static Image[] Counts => Player.Find("CountParent").transform.GetComponentsInChildren<Image>(false);
+
+    static int ClearedCounts => Counts.Count(image => image.sprite.name == "Clear");
 
     // Walks there with the arrow keys at the character's speed: across, then up or down.
     static void WalkTo(Vector3 target)
@@ -47,13 +50,13 @@ public class WeedingTests
             WalkTo(Player.Find("WeedParent").transform.GetChild(0).position);
             Assert.True(ClearedCounts > cleared);
         }
-        Assert.Equal(10, Player.Find("CountParent").transform.GetComponentsInChildren<Image>(false).Length);
+        Assert.Equal(10, Counts.Length);
         Play.Run("wait 1");
         Assert.Equal("1단계", Play.Text("StageText"));
         Assert.Equal("성공!", Play.Text("SuccessText"));
         Play.Run("click OnNextStepButton");
         Assert.Equal("2단계", Play.Text("Step"));
-        Assert.Equal(20, Player.Find("CountParent").transform.GetComponentsInChildren<Image>(false).Length);
+        Assert.Equal(20, Counts.Length);
     }
 
     [Fact]
