@@ -1,3 +1,4 @@
+using System.Globalization;
 using Neolttwigi;
 using Xunit;
 
@@ -62,6 +63,10 @@ public class NeolttwigiTests
     [Fact]
     public void SettingFileSetsTheRoundTheWindowAndTheJumpPower()
     {
+        // Read the same where the locale writes decimals with a comma.
+        CultureInfo.CurrentCulture = new CultureInfo("de-DE");
+        Player.Load("Neolttwigi");
+        Play.Run("click OnStartButton");
         Assert.Equal("남은시간 00 : 59", Play.Text("GameTimerText"));
         // The NPC's first jump, at the setting's power of 1500, lands after 0.75 s.
         Play.Run("wait 0.7");

@@ -1,3 +1,4 @@
+using System.Globalization;
 using UnityEngine;
 namespace Neolttwigi
 {
@@ -119,12 +120,12 @@ namespace Neolttwigi
                         columnDatas[i] = columnDatas[i].Trim().ToLower();
                         if (columnDatas[0].Equals("jumpinput_duration"))
                         {
-                            jumpInput_duration = float.Parse(columnDatas[1]);
+                            jumpInput_duration = float.Parse(columnDatas[1], CultureInfo.InvariantCulture);
                         }
 
                         if (columnDatas[0].Equals("play_duration"))
                         {
-                            play_duration = float.Parse(columnDatas[1]);
+                            play_duration = float.Parse(columnDatas[1], CultureInfo.InvariantCulture);
                         }
 
                         if (columnDatas[0].Equals("maxjumppower"))
