@@ -33,10 +33,13 @@ public static partial class Scenes
         quizPlay.resultDescription = Text("ResultDescription", quizPlay.resultPanel.transform);
         Button(quizPlay.resultPanel.transform, quizPlay.OnNextButton);
         Button(quizPlay.transform, quizPlay.OnHintButton);
+        Button(quizPlay.transform, quizPlay.OnRestartButton);
 
         var result = manager.resultPanel = Add<ResultManager>("ResultManager", canvas);
         result.scoreText = Text("ScoreText", result.transform);
         result.correctCountText = Text("CorrectCountText", result.transform);
         Button(result.transform, result.OnCloseButton);
+        // ShowManual hides whichever screen is up, so the result screen has a manual button too.
+        Button(result.transform, manager.ShowManual);
     }
 }

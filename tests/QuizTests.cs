@@ -19,9 +19,8 @@ public class QuizTests
         Play.Run("click Answer" + answer);
     }
 
-    static void PlayRound(int rightAnswers)
+    static void AnswerRound(int rightAnswers)
     {
-        Play.Run("click OnStartButton");
         for (int i = 0; i < 10; i++)
         {
             Answer(i < rightAnswers);
@@ -56,12 +55,19 @@ public class QuizTests
     }
 
     [Fact]
-    public void SecondRoundCountsEachRightAnswerOnce()
+    public void SecondRoundAndRestartCountEachRightAnswerOnce()
     {
-        PlayRound(10);
+        Play.Run("click OnStartButton");
+        AnswerRound(10);
         Assert.Equal("100", Play.Text("ScoreText"));
-        Play.Run("click OnCloseButton");
-        PlayRound(10);
+        Play.Run("click ShowManual", "click HideManual");
+        Assert.True(Play.IsActive("ScoreText"));
+
+        Play.Run("click OnCloseButton", "click OnStartButton");
+        Answer(true);
+        Play.Run("click OnNextButton", "click OnRestartButton");
+        Assert.Equal("1", Play.Text("QuestionNo"));
+        AnswerRound(10);
         Assert.Equal("100", Play.Text("ScoreText"));
     }
 

@@ -79,7 +79,7 @@ namespace Quiz
                     SetRandomBgImage();
                     break;
                 case GameState.Quiz:
-                    // The correct-answer count resets only here, at the start of each round.
+                    // The correct-answer count resets here, at the start of each round, and on a restart.
                     answerCount = 0;
 
                     // **문제 순서 섞기**
@@ -131,8 +131,6 @@ namespace Quiz
         public void HideManual()
         {
             manualPanel.SetActive(false);
-            // From Result nothing is reshown here, because the result panel was hidden by
-            // ShowManual.
             if (currentState == GameState.Intro)
             {
                 introPanel.SetActive(true);
@@ -141,10 +139,18 @@ namespace Quiz
             {
                 quizPlay.gameObject.SetActive(true);
             }
+            else if (currentState == GameState.Result)
+            {
+                resultPanel.gameObject.SetActive(true);
+            }
         }
         public void AddAnswer()
         {
             answerCount++;
+        }
+        public void ResetAnswer()
+        {
+            answerCount = 0;
         }
     }
 

@@ -155,6 +155,7 @@ namespace Quiz
         }
         public void OnRestartButton() // 다시시작
         {
+            quizManager.ResetAnswer();
             OnStart();
         }
         public void OnManualButton()
