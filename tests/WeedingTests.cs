@@ -60,6 +60,24 @@ public class WeedingTests
     }
 
     [Fact]
+    public void LastWeedCutInTheStagesLastSecondStillFails()
+    {
+        // The stage's 180 s count from here. Weeds are cut as the character's touch cuts them.
+        float start = Time.time;
+        var gamePlay = Player.Find("GamePlay").GetComponent<Weeding.GamePlay>();
+        var weeds = Player.Find("WeedParent").transform;
+        for (int cut = 1; cut <= 10; cut++)
+        {
+            Play.WaitUntil(() => weeds.childCount > 0 && (cut < 10 || Time.time - start > 179.5f), 180f);
+            gamePlay.OnCuttingWeed(weeds.GetChild(0).gameObject);
+        }
+        Assert.Equal(10, ClearedCounts);
+        Play.Run("wait 1.5");
+        Assert.Equal("실패!", Play.Text("FailText"));
+        Assert.False(Play.IsActive("SuccessText"));
+    }
+
+    [Fact]
     public void StageFailsWhenTheTimeRunsOutAndTheManualStopsTheClock()
     {
         Play.Run("wait 0.5", "click ShowManual", "wait 5");

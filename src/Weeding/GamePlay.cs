@@ -292,6 +292,7 @@ namespace Weeding
             character.SetMoveable(false);
             //잡초 생성 코루틴을 멈춘다.
             StopAllCoroutines();
+            CancelInvoke(nameof(OnStepSucccessed));
             //실패 결과를 보여준다
             resultPanel.SetShow(currentStage, false);
         }

@@ -199,6 +199,7 @@ namespace UnityEngine
         public void StopAllCoroutines() => coroutines.Clear();
 
         public void Invoke(string methodName, float time) => invokes.Add((methodName, Time.time + time));
+        public void CancelInvoke(string methodName) => invokes.RemoveAll(invoke => invoke.method == methodName);
     }
 
     public sealed class Coroutine
