@@ -169,8 +169,8 @@ namespace SpotTheDifference
             {
                 remainingTime -= Time.deltaTime;
                 gameTimerSlider.value = remainingTime / totalGameTime;
-                int minutes = (int)remainingTime / 60;
-                int seconds = (int)Math.Ceiling(remainingTime % 60);
+                int minutes = (int)Math.Ceiling(remainingTime) / 60;
+                int seconds = (int)Math.Ceiling(remainingTime) % 60;
                 gameTimerText.text = string.Format("남은시간 {0:00} : {1:00}", minutes, seconds);
 
                 yield return null;
