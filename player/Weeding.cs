@@ -8,7 +8,7 @@ public static partial class Scenes
     static void Weeding()
     {
         var canvas = Node("Canvas").transform;
-        var manager = Add<GameManaager>("GameManaager", canvas);
+        var manager = Add<GameManager>("GameManager", canvas);
 
         manager.introPanel = Panel("IntroPanel", canvas, manager.OnStartButton);
         // The manual can be opened during play too, so its button stays on the canvas.

@@ -97,7 +97,7 @@ namespace Weeding
             //스테이지가 시작하면 Count 초기화
             currentCount = 0;
             timeSlider.value = 1;
-            // 180 seconds per stage; Update and OnStepSucccessed assume this same figure when they
+            // 180 seconds per stage; Update and OnStepSucceeded assume this same figure when they
             // use 180f.
             timer = 180;
             SetTimeText();
@@ -141,7 +141,7 @@ namespace Weeding
         private void Update()
         {
             //만약 매뉴얼 페이지가 보여지고 있다면
-            if (GameManaager.instance.manualPanel.gameObject.activeSelf)
+            if (GameManager.instance.manualPanel.gameObject.activeSelf)
             {
                 //아무것도 하지 않는다.
                 return;
@@ -171,7 +171,7 @@ namespace Weeding
             // The Return key ends the stage as a success straight away.
             if(Input.GetKeyDown(KeyCode.Return))
             {
-                OnStepSucccessed();
+                OnStepSucceeded();
             }
         }
 
@@ -198,7 +198,7 @@ namespace Weeding
                     if(currentCount >= activateCount)
                     {
                         //성공시 함수 호출
-                        Invoke(nameof(OnStepSucccessed), 1f);
+                        Invoke(nameof(OnStepSucceeded), 1f);
                     }
                 }
             }
@@ -276,7 +276,7 @@ namespace Weeding
                 yield return new WaitForSeconds(spawnInterval);
             }
         }
-        void OnStepSucccessed()
+        void OnStepSucceeded()
         {
             //독립 움직임을 제한한다
             character.SetMoveable(false);
@@ -292,7 +292,7 @@ namespace Weeding
             character.SetMoveable(false);
             //잡초 생성 코루틴을 멈춘다.
             StopAllCoroutines();
-            CancelInvoke(nameof(OnStepSucccessed));
+            CancelInvoke(nameof(OnStepSucceeded));
             //실패 결과를 보여준다
             resultPanel.SetShow(currentStage, false);
         }
@@ -311,7 +311,7 @@ namespace Weeding
             else
             {
                 //결과 화면으로 설정한다.
-                GameManaager.instance.setState(GameManaager.GameState.Result);
+                GameManager.instance.setState(GameManager.GameState.Result);
             }
         }
 
@@ -324,7 +324,7 @@ namespace Weeding
         public void OnHomeButton()
         {
             // The same Intro state is also set from ResultManager.
-            GameManaager.instance.setState(GameManaager.GameState.Intro);
+            GameManager.instance.setState(GameManager.GameState.Intro);
         }
         public void OnRestartButton()
         {

@@ -17,12 +17,12 @@ namespace Weeding
             int min = Mathf.FloorToInt(totalTime / 60);
             int sec = Mathf.FloorToInt(totalTime % 60);
             // Example: 245.6 s total gives min 4 and sec 5.
-            totalTimeText.text = string.Format("총 {00:00}분 {1:00}초 만에\n벌초를 성공했어요!", min,sec);
+            totalTimeText.text = string.Format("총 {0:00}분 {1:00}초 만에\n벌초를 성공했어요!", min,sec);
         }
 
         public void OnHomeButton()
         {
-            GameManaager.instance.setState(GameManaager.GameState.Intro);
+            GameManager.instance.setState(GameManager.GameState.Intro);
         }
     }
 }

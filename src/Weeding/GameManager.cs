@@ -5,9 +5,9 @@ namespace Weeding
     /// <summary>
     /// Switches the weeding game between its intro, play and result panels.
     /// </summary>
-    public class GameManaager : MonoBehaviour
+    public class GameManager : MonoBehaviour
     {
-        public static GameManaager instance;
+        public static GameManager instance;
         public enum GameState
         {
             Intro,
