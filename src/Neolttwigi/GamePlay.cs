@@ -96,9 +96,7 @@ namespace Neolttwigi
         private void PlayerLandingSuccess()
         {
             SetTriggerAnimator(player, PlayerAnimation.Idle);
-            float jumpPower = Random.Range(20f, 100f);
-
-            npcPlayer.Jump(jumpPower);
+            npcPlayer.Jump(Random.Range(20f, 100f));
         }
 
         private void NPCLandingSuccess()
@@ -119,12 +117,12 @@ namespace Neolttwigi
             gameState = PlayState.GameOver;
         }
 
-        System.Collections.IEnumerator GameTimer()
+        IEnumerator GameTimer()
         {
             score = 0;
             consecutiveSuccesses = 0;
             jumpSuccessCount = 0;
-            scoreText.text = $"000";
+            scoreText.text = "000";
             addedScoreText.text = "";
             gameTimerText.text = "00:00.00";
 
@@ -223,8 +221,8 @@ namespace Neolttwigi
         
         public void UpdateScoreOnSuccess()
         {
-            int width = 50;
-            score += width;
+            int addedScore = 50;
+            score += addedScore;
             consecutiveSuccesses++;
 
             jumpSuccessCount++;
@@ -232,22 +230,22 @@ namespace Neolttwigi
             // shows +150 and scores 200 in total.
             if(consecutiveSuccesses >=5)
             {
-                width += 100;
-                score += width;
+                addedScore += 100;
+                score += addedScore;
                 consecutiveSuccesses = 0;
             }
-            UpdateScoreText(width);
+            UpdateScoreText(addedScore);
         }
 
         public void UpdateScoreOnFail()
         {
            
-            int width = -50;
-            score += width;
+            int addedScore = -50;
+            score += addedScore;
             // The score never drops below zero.
             score = Mathf.Max(score, 0);
             consecutiveSuccesses = 0;
-            UpdateScoreText(width);
+            UpdateScoreText(addedScore);
         }
 
         private void UpdateScoreText(int addedScore)
@@ -256,11 +254,11 @@ namespace Neolttwigi
             scoreText.text = $"{score:000}";
             if(addedScore < 0)
             {
-                addedScoreText.text = $"{"-"}{Mathf.Abs(addedScore)}";
+                addedScoreText.text = $"-{Mathf.Abs(addedScore)}";
             }
             else
             {
-                addedScoreText.text = $"{"+"}{Mathf.Abs(addedScore)}";
+                addedScoreText.text = $"+{Mathf.Abs(addedScore)}";
             }
             addedScoreText.gameObject.SetActive(true);
         }
