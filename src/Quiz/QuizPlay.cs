@@ -70,11 +70,8 @@ namespace Quiz
             UpdateQuestionUI(questions[currentQuestionIndex]);
         }
 
-        private void CheckAnswer(string selectedAnswerText)
+        private void CheckAnswer(string selectedAnswer)
         {
-            // 선택된 버튼의 텍스트를 가져옴
-            string selectedAnswer = selectedAnswerText;
-
             // 정답 확인
             if (questions[currentQuestionIndex].CheckAnswer(selectedAnswer))
             {

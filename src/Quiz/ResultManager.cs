@@ -40,7 +40,7 @@ namespace Quiz
 
             // UI 텍스트 업데이트
             scoreText.text = $"{score}";  // 점수 갱신
-            correctCountText.text = $"총 " + correctCount + "문제를\n맞혔어요!";  // 정답 개수 갱신
+            correctCountText.text = "총 " + correctCount + "문제를\n맞혔어요!";  // 정답 개수 갱신
         }
 
         public void OnCloseButton()
