@@ -96,7 +96,7 @@ namespace SpotTheDifference
         {
             // Settings file lines look like "key=value" or "key|value"; lines containing '#' and
             // empty lines are ignored.
-            TextAsset textAsset = Resources.Load<TextAsset>($"SpotTheDifference/setting") as TextAsset;
+            TextAsset textAsset = Resources.Load<TextAsset>("SpotTheDifference/setting");
             Debug.Log("textAsset : " + (textAsset != null ? textAsset.text : ""));
             if (textAsset != null)
             {

@@ -39,7 +39,7 @@ namespace SpotTheDifference
         private PictureBox currentPicture;
         private PlayState gameState;
 
-        private int selectedPrefabIndex = -1;
+        private int selectedStageIndex = -1;
         private int lastPrefabIndex = -1;
 
         float totalGameTime = -1;
@@ -89,21 +89,21 @@ namespace SpotTheDifference
                 Destroy(currentPicture.gameObject);
             }
 
-            selectedPrefabIndex = currentStageIndex;
+            selectedStageIndex = currentStageIndex;
             currentStageIndex = (currentStageIndex + 1) % shuffledStageInstanceList.Count;
 
-            int randomPrefabIndex = (lastPrefabIndex + 1) % shuffledStageInstanceList[selectedPrefabIndex].prefabList.Count;
-            lastPrefabIndex = randomPrefabIndex;
+            int prefabIndex = (lastPrefabIndex + 1) % shuffledStageInstanceList[selectedStageIndex].prefabList.Count;
+            lastPrefabIndex = prefabIndex;
 
             Debug.Log(string.Format("LoadStagePrefab {0}  {1}", currentStageIndex, lastPrefabIndex));
 
-            currentPicture = Instantiate(shuffledStageInstanceList[selectedPrefabIndex].prefabList[randomPrefabIndex], pictureContainer).GetComponent<PictureBox>();
+            currentPicture = Instantiate(shuffledStageInstanceList[selectedStageIndex].prefabList[prefabIndex], pictureContainer).GetComponent<PictureBox>();
             currentPicture.GetComponent<RectTransform>().anchoredPosition = Vector2.zero;
             currentPicture.actionSuccess = OnClickSuccess;
             currentPicture.actionWrong = OnClickWrong;
 
             pictureContainer.GetComponent<CanvasGroup>().blocksRaycasts = true;
-            Debug.Log(string.Format("선택된 Stage{0} currentStageIndex{1}", selectedPrefabIndex, currentStageIndex));
+            Debug.Log(string.Format("선택된 Stage{0} currentStageIndex{1}", selectedStageIndex, currentStageIndex));
         }
 
         void UpdateScoreText(int score)
